@@ -44,9 +44,7 @@ public class loadGridData : MonoBehaviour
                 int rand = Random.Range(1,6);
                 if (rand == 1)
                 {
-                    // Range(1,4) yields only 1 to 3, so the 270 degree branch below is never
-                    // taken.
-                    int randRot = Random.Range(1,4);
+                    int randRot = Random.Range(1,5);
                     if (randRot == 1)
                     {
                         rotFace = Quaternion.identity;
@@ -85,8 +83,7 @@ public class loadGridData : MonoBehaviour
                 Transform gridParent = gridSystem.transform.GetChild(i);
                 if (PlayerPrefs.HasKey(gridParent.name))
                 {
-                    // Same rotation pick as above: only 1 to 3 can come out.
-                    int randRot = Random.Range(1,4);
+                    int randRot = Random.Range(1,5);
                     if (randRot == 1)
                     {
                         rotFace = Quaternion.identity;

@@ -126,8 +126,7 @@ public class mainCharacterCtrl : MonoBehaviour {
         exp.text = "EXP " + PlayerPrefs.GetInt("exp").ToString() + "/100";
         level.text = PlayerPrefs.GetInt("level").ToString();
         hpGracza.text = "HP" + PlayerPrefs.GetInt("hpGracza").ToString() + "/100";
-        // fillAmount expects 0 to 1, and an HP of 100 is clamped to full.
-        hpGraczaImg.fillAmount = (float)PlayerPrefs.GetInt("hpGracza");
+        hpGraczaImg.fillAmount = PlayerPrefs.GetInt("hpGracza")/100.0f;
 
         invetory[0].text = "x" + PlayerPrefs.GetInt("iloscPrzyjazdu").ToString();
         invetory[1].text = "x" + PlayerPrefs.GetInt("iloscJetpack").ToString();
