@@ -144,7 +144,6 @@ public static class scena {
         vc.stop_btn.AddComponent<stopVehicle>().vc = vc;
         vc.gaz_btn = nowy("gaz_btn", canvas, "Untagged", false);
         vc.gaz_btn.AddComponent<gasVehicle>().vc = vc;
-        vc.hit_btn = nowy("hit_btn", canvas);
 
         // the command button and the jetpack
         GameObject iBoton = nowy("iBoton", canvas, "Untagged", false);

@@ -12,7 +12,7 @@ public class playerTests {
     }
 
     [Fact]
-    public void stick_turnsAndMovesThePlayer_withFootsteps_andNoInputOrGameOverStopsHim()
+    public void stick_turnsAndMovesThePlayer_withFootsteps_30WithTheJetpack_andNoInputOrGameOverStopsHim()
     {
         gra.graj();
         Transform p = scena.gracz.transform;
@@ -34,6 +34,10 @@ public class playerTests {
         Assert.Equal(3, kroki.playCount);
 
         CnInputManager.SetAxis("Vertical", 1);
+        dataGlobal.jetpack = true;
+        EngineHost.Run(0.5f);
+        Assert.Equal(15, Vector3.Distance(stoi, p.position), 1);
+        stoi = p.position;
         dataGlobal.koniecGry = true;
         EngineHost.Run(0.5f);
         Assert.Equal(stoi, p.position);

@@ -43,7 +43,6 @@ public class GameObject : Object {
     public Transform transform { get; internal set; }
     public GameObject gameObject { get { return this; } }
 
-    public GameObject() : this("New Game Object") {}
     public GameObject(string name, params Type[] components) {
         this.name = name;
         bool rect = components.Contains(typeof(RectTransform));
@@ -142,19 +141,19 @@ public class HeaderAttribute : Attribute {
 }
 
 public class Transform : Component, IEnumerable {
-    internal Transform up_;
+    internal Transform holder;
     internal List<Transform> children = new List<Transform>();
     public Vector3 localPosition;
     public Quaternion localRotation = Quaternion.identity;
     public Vector3 localScale = Vector3.one;
 
     public Vector3 position {
-        get { return up_ == null ? localPosition : up_.position + up_.rotation * localPosition; }
-        set { localPosition = up_ == null ? value : Quaternion.Inverse(up_.rotation) * (value - up_.position); }
+        get { return holder == null ? localPosition : holder.position + holder.rotation * localPosition; }
+        set { localPosition = holder == null ? value : Quaternion.Inverse(holder.rotation) * (value - holder.position); }
     }
     public Quaternion rotation {
-        get { return up_ == null ? localRotation : up_.rotation * localRotation; }
-        set { localRotation = up_ == null ? value : Quaternion.Inverse(up_.rotation) * value; }
+        get { return holder == null ? localRotation : holder.rotation * localRotation; }
+        set { localRotation = holder == null ? value : Quaternion.Inverse(holder.rotation) * value; }
     }
     public Vector3 eulerAngles {
         get { return rotation.eulerAngles; }
@@ -167,8 +166,8 @@ public class Transform : Component, IEnumerable {
     public Vector3 forward { get { return rotation * Vector3.forward; } }
     public Vector3 up { get { return rotation * Vector3.up; } }
 
-    public Transform parent { get { return up_; } set { SetParent(value, true); } }
-    public Transform root { get { return up_ == null ? this : up_.root; } }
+    public Transform parent { get { return holder; } set { SetParent(value, true); } }
+    public Transform root { get { return holder == null ? this : holder.root; } }
     public int childCount { get { return children.Count; } }
     public Transform GetChild(int index) { return children[index]; }
     public Transform FindChild(string name) { return children.FirstOrDefault(c => c.name == name); }
@@ -178,8 +177,8 @@ public class Transform : Component, IEnumerable {
     public void SetParent(Transform parent, bool worldPositionStays) {
         Vector3 p = position;
         Quaternion r = rotation;
-        if (up_ != null) up_.children.Remove(this);
-        up_ = parent;
+        if (holder != null) holder.children.Remove(this);
+        holder = parent;
         if (parent != null) parent.children.Add(this);
         if (worldPositionStays) { position = p; rotation = r; }
     }

@@ -193,7 +193,7 @@ public static class EngineHost {
         }
         c.transform = (Transform)map[g.transform];
         c.transform.children = new List<Transform>();
-        c.transform.up_ = parent;
+        c.transform.holder = parent;
         if (parent != null) parent.children.Add(c.transform);
         foreach (Transform child in g.transform.children) copyTree(child.gameObject, map, c.transform);
         return c;
@@ -224,7 +224,7 @@ public static class EngineHost {
             GameObject g = o as GameObject;
             List<Object> gone = g != null ? tree(g).SelectMany(x => x.components.Cast<Object>().Prepend(x)).ToList() : new List<Object> { o };
             if (g != null) {
-                if (g.transform.up_ != null) g.transform.up_.children.Remove(g.transform);
+                if (g.transform.holder != null) g.transform.holder.children.Remove(g.transform);
                 foreach (GameObject x in tree(g)) objects.Remove(x);
             } else if (o is Component) ((Component)o).gameObject.components.Remove((Component)o);
             foreach (Object x in gone) x.destroyed = true;

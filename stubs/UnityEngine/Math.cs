@@ -6,7 +6,6 @@ namespace UnityEngine {
 
 public struct Vector2 {
     public float x, y;
-    public Vector2(float x, float y) { this.x = x; this.y = y; }
     public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 }
 
@@ -36,9 +35,7 @@ public struct Vector3 {
     }
     public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
     public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-    public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
     public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-    public static Vector3 operator *(float d, Vector3 a) { return a * d; }
     public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
     public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
     public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }

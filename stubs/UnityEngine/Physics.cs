@@ -93,7 +93,6 @@ public class Collision {
 
 public struct RaycastHit {
     public Vector3 point;
-    public float distance;
     public Collider collider;
     public Transform transform { get { return collider == null ? null : collider.transform; } }
 }
@@ -129,7 +128,7 @@ public static class Physics {
             }
             if (inside || near > far || near > best) continue;
             best = near;
-            hitInfo = new RaycastHit { point = origin + d * near, distance = near, collider = c };
+            hitInfo = new RaycastHit { point = origin + d * near, collider = c };
         }
         return hitInfo.collider != null;
     }
