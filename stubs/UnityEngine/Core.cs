@@ -49,7 +49,6 @@ public class GameObject : Object {
         transform = rect ? new RectTransform() : new Transform();
         attach(transform);
         EngineHost.objects.Add(this);
-        foreach (Type t in components.Where(t => !typeof(Transform).IsAssignableFrom(t))) AddComponent(t);
     }
 
     public bool activeSelf { get { return active; } }
@@ -70,11 +69,10 @@ public class GameObject : Object {
 
     internal void attach(Component c) { c.gameObject = this; components.Add(c); }
 
-    public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-    internal Component AddComponent(Type type) {
-        Component c = (Component)Activator.CreateInstance(type);
+    public T AddComponent<T>() where T : Component {
+        T c = Activator.CreateInstance<T>();
         attach(c);
-        if (c is MonoBehaviour && EngineHost.loaded && !asset && activeInHierarchy) EngineHost.wake((MonoBehaviour)c);
+        if (c is MonoBehaviour && EngineHost.loaded && !asset && activeInHierarchy) EngineHost.wake(c as MonoBehaviour);
         return c;
     }
 

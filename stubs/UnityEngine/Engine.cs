@@ -237,7 +237,6 @@ public static class EngineHost {
 public static class Time {
     public static float deltaTime { get { return EngineHost.step; } }
     public static float fixedDeltaTime { get { return EngineHost.step; } }
-    public static float time { get { return (float)EngineHost.now; } }
 }
 
 public static class Debug {
