@@ -108,7 +108,7 @@ public static class scena {
         mainCam.AddComponent<Animator>();
         mainCam.AddComponent<SmoothFollow2>().target = p.transform;
         mainCam.AddComponent<przybizKamere>().camTarget = p.transform;
-        GameObject camA = nowy("camA");
+        GameObject camA = nowy("camA", null, "MainCamera");
         camA.AddComponent<Camera>();
 
         // the bike and its buttons

@@ -7,7 +7,11 @@ public class menuTests {
     [Fact]
     public void playButton_adBuild_switchesTheGameOn()
     {
-        gra.graj();
+        gra.nowa();
+        EngineHost.Run(2f);
+        scena.menu.playGameOn();
+        EngineHost.Frame();
+        Assert.DoesNotContain(EngineHost.log, l => l.StartsWith("Exception in"));
         playGame m = scena.menu;
         foreach (GameObject g in new[] { m.gameCtrl, m.iBoton, m.strzelaj, m.celownik, m.mainCam, m.Joystick, m.poziomZadowolenia })
             Assert.True(g.activeSelf, g.name);
