@@ -74,7 +74,7 @@ public class dropItem : MonoBehaviour,IDropHandler {
 
       }else{
         //w stole w slocie z itemami
-        if(PlayerPrefs.GetInt(dragItem.itemBeingDragged.transform.tag) >= 0){
+        if(PlayerPrefs.GetInt(dragItem.itemBeingDragged.transform.tag) > 0){
         //resources w stole
         proxy = (GameObject)Instantiate(Resources.Load("inventory/"+dragItem.itemBeingDragged.tag));
         //ustaw dragCrafMode w itemie by nie usunął go po

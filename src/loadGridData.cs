@@ -181,12 +181,11 @@ public class loadGridData : MonoBehaviour
     } 
 
     /// <summary>
-    /// Deletes every PlayerPrefs key before rewriting, which also wipes score, exp, level and item
-    /// counts kept by mainCharacterCtrl under the same store.
+    /// Rewrites the key of every plot and mineral slot; score, exp, level and the other counts kept
+    /// under the same store stay as they are.
     /// </summary>
     public void saveAllGridData()
     {     
-        PlayerPrefs.DeleteAll();
         // Rewritten right away so the next Start takes the load path rather than regenerating the
         // world.
         PlayerPrefs.SetString("world","world");
@@ -195,6 +194,7 @@ public class loadGridData : MonoBehaviour
         for (int i = 0; i < gridSystem.transform.childCount; i++)
         {         
             Transform gridParent = gridSystem.transform.GetChild(i);
+            PlayerPrefs.DeleteKey(gridParent.name);
             // Only occupied plots are written; empty ones end up with no key and load as empty.
             if (gridParent.transform.childCount != 0)
             {
@@ -213,6 +213,7 @@ public class loadGridData : MonoBehaviour
             for (int i = 0; i < czegicyNaSceni.transform.childCount; i++)
             {
                 Transform miejsceMinerala = czegicyNaSceni.transform.GetChild(i);
+                PlayerPrefs.DeleteKey(miejsceMinerala.name);
                 if (miejsceMinerala.transform.childCount != 0)
             {
                 string gridName = miejsceMinerala.name;

@@ -128,12 +128,12 @@ public class mechCtrl : MonoBehaviour
         rayLine.enabled = true;
         rayLineTransform.LookAt(posGracza);
         RaycastHit hit;
-        // The result of the cast is not checked, so hit.collider is null when nothing is struck.
+        // hit.collider is null when nothing is struck.
         Physics.Raycast(rayLineTransform.position, rayLineTransform.TransformDirection(Vector3.forward), out hit);
         punkty[1] = hit.point;
         rayLine.SetPositions(punkty);
         
-        if (hit.collider.tag == "Player")
+        if (hit.collider != null && hit.collider.tag == "Player")
         {
             if (mCh == null)
             {
@@ -145,7 +145,7 @@ public class mechCtrl : MonoBehaviour
             animGracza.Play("bazooka_dostal");
             // Damage is 5 to 9, since the int upper bound is excluded.
             globalData.dataGlobal.hpGracza(Random.Range(5,10));
-        }else if (hit.collider.tag == "vehicle_two_wheels")
+        }else if (hit.collider != null && hit.collider.tag == "vehicle_two_wheels")
         {
             if (mCh == null)
             {
@@ -174,6 +174,7 @@ public class mechCtrl : MonoBehaviour
         attack = false;
         sygnal[0].SetActive(true);
         sygnal[1].SetActive(false);
+        CancelInvoke("kontroler");
         InvokeRepeating("kontroler",00f,1.0f);
 
         CancelInvoke("startAttack");

@@ -44,7 +44,7 @@ public class onTouchOpenEditor : MonoBehaviour {
 
     void OnDisable()
     {
-        isEnabled = !isEnabled;
+        isEnabled = false;
         gameCtrl.GetComponent<builderHUD>().updateMeshBool = false;
     }
 

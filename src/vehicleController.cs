@@ -63,7 +63,7 @@ public class vehicleController : MonoBehaviour {
                 
                 Physics.Raycast(vehicleToDrive.transform.position + Vector3.up, Vector3.down * 2f, out hit);
 
-                if (hit.transform.tag == "sand_coll")
+                if (hit.transform != null && hit.transform.tag == "sand_coll")
                 {
                     brakeEffect_sand.gameObject.SetActive(true);
                 }

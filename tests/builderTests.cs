@@ -47,6 +47,7 @@ public class builderTests {
         gra.stos("seed", 4, 1);
         EngineHost.Frame();
         l.saveAllGridData();
+        Assert.Equal(25, PlayerPrefs.GetInt("iloscRakiet"));
 
         gra.graj(null, false);
         l = swiat(40);

@@ -97,5 +97,9 @@ public class inventoryTests {
         Assert.False(kopia.craftMode);
         Assert.Same(scena.minerals.GetChild(3), kopia.transform.parent);
         Assert.Equal(1, PlayerPrefs.GetInt("wood"));
+
+        przeciagnij(gra.stos("seed", 0, 1), stol);
+        Assert.Equal(0, stol.childCount);
+        Assert.Equal(0, PlayerPrefs.GetInt("seed"));
     }
 }

@@ -48,6 +48,10 @@ public class trafficTests {
         Assert.False(scena.gracz.enabled);
         EngineHost.Run(0.52f);
         Assert.True(scena.gracz.enabled);
+        for (int i = 0; i < 300 && !m[0].IsInvoking("trafionyGracz"); i++) EngineHost.Frame();
+        gra.naMiejsce(m[0].transform.position + new Vector3(0, 2.5f, 5));
+        EngineHost.Run(0.5f);
+        Assert.DoesNotContain(EngineHost.log, l => l.StartsWith("Exception in"));
 
         dataGlobal.liczbaMechow = 2;
         dataGlobal.dodajMecha();
